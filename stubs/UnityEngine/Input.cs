@@ -66,20 +66,13 @@ namespace UnityEngine
 
         public Ray ScreenPointToRay(Vector3 position)
         {
-            return new Ray(ScreenToWorldPoint(position), new Vector3(0, 0, 1));
+            return new Ray { origin = ScreenToWorldPoint(position) };
         }
     }
 
     public struct Ray
     {
         public Vector3 origin;
-        public Vector3 direction;
-
-        public Ray(Vector3 origin, Vector3 direction)
-        {
-            this.origin = origin;
-            this.direction = direction;
-        }
     }
 
     public struct RaycastHit2D
