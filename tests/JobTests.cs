@@ -1,5 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Splines;
 using Xunit;
@@ -98,12 +101,15 @@ public class JobTests
     {
         string home = Environment.GetEnvironmentVariable("HOME");
         string temp = Directory.CreateTempSubdirectory().FullName;
-        Directory.CreateDirectory(Path.Combine(temp, "Desktop", "unityOutput"));
+        Directory.CreateDirectory(Path.Combine(temp, "Desktop"));
         Environment.SetEnvironmentVariable("HOME", temp);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         try{
-            Play("1 500 500 S", "1 700 500 Return", "1 700 500 S", "1 700 700 Return", "1 700 700 LeftControl W", "150 700 700");
+            Play("1 500 500 S", "1 700 500 Return", "1 700 500 S", "1 900 700 Return", "1 900 700 Mouse1", "2 700 700 Mouse1", "1 900 700 LeftControl W", "150 900 700");
         } finally{
             Environment.SetEnvironmentVariable("HOME", home);
+            CultureInfo.CurrentCulture = culture;
         }
         string java = File.ReadAllText(Path.Combine(temp, "Desktop", "unityOutput", "UploadAutoData.java"));
         Assert.Contains("public class UploadAutoData extends LinearOpMode {", java);
@@ -113,6 +119,13 @@ public class JobTests
         Assert.Contains("public void action1(){", java);
         Assert.DoesNotContain("REPLACESTRING", java);
         Assert.EndsWith("\n}\n", java);
+        Match last = Regex.Match(java.Split('\n').Last(line => line.Contains("splineToSplineHeading")), @"Pose2d\(([-\d.E]+), ([-\d.E]+),([-\d.E]+)\),([-\d.E]+)\)$");
+        Assert.True(last.Success);
+        double[] pose = Enumerable.Range(1, 4).Select(i => double.Parse(last.Groups[i].Value, CultureInfo.InvariantCulture)).ToArray();
+        Assert.Equal(28.8, pose[0], 3.0);
+        Assert.Equal(-57.6, pose[1], 3.0);
+        Assert.Equal(Math.PI / 2, pose[2], 0.2);
+        Assert.Equal(-Math.PI / 4, pose[3], 0.1);
     }
 
     [Fact]

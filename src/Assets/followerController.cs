@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System;
 using System.IO;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Splines;
 using UnityEngine.UI;
@@ -66,6 +67,7 @@ public class followerController : MonoBehaviour
                     saveData = true;
                     getFirstPos = true;
                     var buildData = buildFile(dataString, text);
+                    Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) +"/"+ outputFolder);
                     File.WriteAllText(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) +"/"+ outputFolder +"/UploadAutoData.java", buildData);
                 }
             }else if(GameObject.Find(objName) != null){
@@ -90,7 +92,7 @@ public class followerController : MonoBehaviour
                     firsty = follower.transform.position.y;
                 }
                 timeCounter = 0;
-                dataString += (follower.transform.position.x - firstx) + "," + (follower.transform.position.y - firsty) + "," + ((follower.transform.rotation.z)*Math.PI).ToString() + ","+tangent+"\n";
+                dataString += (follower.transform.position.x - firstx).ToString(CultureInfo.InvariantCulture) + "," + (follower.transform.position.y - firsty).ToString(CultureInfo.InvariantCulture) + "," + (Math.Asin(follower.transform.rotation.z)*2).ToString(CultureInfo.InvariantCulture) + ","+tangent.ToString(CultureInfo.InvariantCulture)+"\n";
             }
         }
         if(Input.GetKey(KeyCode.W) && Input.GetKey(KeyCode.LeftControl) && saveData == true){
@@ -128,7 +130,7 @@ public class followerController : MonoBehaviour
                 continue;
             var timeStampData = TimeData.Split(",");
             Debug.Log(timeStampData[1]);
-            funcData += "\n\t\t\t.splineToSplineHeading(new Pose2d(" + ((float.Parse(timeStampData[1])/5)*72).ToString() + ", " + ((float.Parse(timeStampData[0])/5)*-72).ToString() + "," + timeStampData[2] + ")," + timeStampData[3] + ")";
+            funcData += "\n\t\t\t.splineToSplineHeading(new Pose2d(" + ((float.Parse(timeStampData[1], CultureInfo.InvariantCulture)/5)*72).ToString(CultureInfo.InvariantCulture) + ", " + ((float.Parse(timeStampData[0], CultureInfo.InvariantCulture)/5)*-72).ToString(CultureInfo.InvariantCulture) + "," + timeStampData[2] + ")," + timeStampData[3] + ")";
         }
         funcData += "\n\t\t\t.build();";
         for(int i = 0; i <  actionIndex; i ++){
