@@ -21,10 +21,6 @@ public class createBasePrefab : MonoBehaviour
     void Update()
     {
         if(Input.GetKey(KeyCode.Return) && keyDownEnter == false){
-            GameObject instantiatedObject = splinePrefab;
-            SplineContainer container = instantiatedObject.GetComponent<SplineContainer>();
-            MeshFilter meshFilter = instantiatedObject.GetComponent<MeshFilter>();
-
             keyDownEnter = true;
             if(splineUp)
                 splineIndex ++;
